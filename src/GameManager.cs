@@ -59,7 +59,7 @@ namespace NekoKaidan
 
 		public bool ExistNextStage()
 		{
-			return (stageNo+1) > 100;
+			return (stageNo+1) <= 100;
 		}
 
 		public void SelectStage(int stage)

@@ -31,6 +31,7 @@ namespace NekoKaidan
 			int clearedNum = StageManager.Instance.GetClearedNum (Mode.Hard);
 			if (clearedNum >= 20) {
 				GameManager.Instance.OpenMode (Mode.VeryHard);
+				NativePlugin.ShowVeryHardUnlockedMessage ();
 			}
 		}
 
@@ -42,6 +43,7 @@ namespace NekoKaidan
 			int clearedNum = StageManager.Instance.GetClearedNum (Mode.VeryHard);
 			if (clearedNum >= 20) {
 				GameManager.Instance.OpenMode (Mode.UltraHard);
+				NativePlugin.ShowUltraHardUnlockedMessage ();
 			}
 		}
 

@@ -121,7 +121,7 @@ namespace NekoKaidan
 
 		public static void ShareFacebookTop()
 		{
-			bool isCampaignEnabled = true;
+			bool isCampaignEnabled = CampaignManager.Instance.IsDuringCampaign ();
 			string tweet = isCampaignEnabled ? "激ムズ！ねこ階段ハマる✧٩(ↀДↀ)۶✧ 全300ステージの大ボリューム！ギフト券GETキャンペーン開催中！ #ねこ階段" : "激ムズ！ねこ階段ハマる✧٩(ↀДↀ)۶✧ 全300ステージの大ボリューム！ #ねこ階段";
 			SNS.PostFacebook (tweet, "http://share.example/app", null);
 			SendAnalyticsClick ("トップ", "Facebook");

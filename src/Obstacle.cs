@@ -53,6 +53,7 @@ public class Obstacle : MonoBehaviour
     void Update()
     {
         UpdateAlpha();
+        CheckDestroy();
     }
 
     // マテリアルに設定されている透明度を更新する

@@ -1,0 +1,11 @@
+namespace NekoKaidan
+{
+	public enum BlockType
+	{
+		Normal,
+		Goal,
+		Blind,
+		Front,
+		Fire,
+	}
+}

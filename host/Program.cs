@@ -140,10 +140,13 @@ namespace Host
 				parts.Add("text \"" + text.text + "\"");
 			}
 			if (image != null) {
-				parts.Add("image " + (image.sprite == null ? "none" : image.sprite.name) + (image.enabled ? "" : " (disabled)"));
+				parts.Add("image " + (image.sprite == null ? "none" : image.sprite.name) + (image.enabled ? "" : " (disabled)") + (image.color.a < 1 ? " alpha " + image.color.a : ""));
 			}
 			if (sprite != null) {
-				parts.Add("sprite " + (sprite.sprite == null ? "none" : sprite.sprite.name) + " at " + go.transform.position);
+				parts.Add("sprite " + (sprite.sprite == null ? "none" : sprite.sprite.name));
+			}
+			if (go.transform.position.x != 0 || go.transform.position.y != 0) {
+				parts.Add("at " + go.transform.position);
 			}
 			if (button != null && !button.interactable) {
 				parts.Add("not interactable");

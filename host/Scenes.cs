@@ -171,6 +171,7 @@ namespace Host
 			GameController game = Add<GameController>("GameController", null);
 			game.fallEffectPositionY = 0.3f;
 			game.fallEffect = Prefab(Add<SpriteRenderer>("FallEffect", null).gameObject);
+			game.fallEffect.GetComponent<SpriteRenderer>().sprite = new Sprite("fall_effect");
 			Block blockPrefab = MakeBlock("Block", null);
 			Prefab(blockPrefab.gameObject);
 

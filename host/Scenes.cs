@@ -82,6 +82,8 @@ namespace Host
 			gui.soundButtonSprite = Sprites("sound_off", "sound_on");
 			gui.soundButton = MakeButton("SoundButton", null, gui.OnClickSoundButton).gameObject;
 			gui.campaignButton = MakeButton("CampaignButton", null, gui.OnClickCampaignButton).gameObject;
+			// Hidden until the campaign data has arrived.
+			gui.campaignButton.GetComponent<Image>().enabled = false;
 			gui.tutorialButton = MakeButton("HelpButton", null, gui.OnClickHelpButton).gameObject;
 			MakeButton("StartButton", null, gui.OnClickStartButton);
 			MakeButton("TwitterButton", null, gui.OnClickTwitterButton);

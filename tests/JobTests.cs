@@ -11,16 +11,6 @@ namespace Tests
 	/// <summary>One test a job of jobs.md, in its order, through the scenes as the host builds them.</summary>
 	public class JobTests : Play
 	{
-		static Image ChildImage(string name, int child)
-		{
-			return Program.Find(name).transform.GetChild(child).GetComponent<Image>();
-		}
-
-		static string StageNo(string button)
-		{
-			return Program.Find(button).transform.GetChild(0).GetComponent<Text>().text;
-		}
-
 		[Fact]
 		public void Start_OpensHome()
 		{

@@ -74,6 +74,16 @@ namespace Tests
 			return Program.Find(name).GetComponent<Image>().sprite.name;
 		}
 
+		protected static Image ChildImage(string name, int child)
+		{
+			return Program.Find(name).transform.GetChild(child).GetComponent<Image>();
+		}
+
+		protected static string StageNo(string button)
+		{
+			return Program.Find(button).transform.GetChild(0).GetComponent<Text>().text;
+		}
+
 		protected static string Text(string name)
 		{
 			return Program.Find(name).GetComponent<Text>().text;

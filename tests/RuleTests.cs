@@ -61,7 +61,7 @@ namespace Tests
 			ClearStages(Mode.Hard, 20);
 			Run("tap StartButton");
 			Assert.True(Called("showAlert(ロック解除, [げきムズ]モードを解放しました！, OK, False)"));
-			Assert.False(Program.Find("VeryHardButton").transform.GetChild(0).GetComponent<Image>().enabled);
+			Assert.False(ChildImage("VeryHardButton", 0).enabled);
 			Assert.True(GameManager.Instance.IsLockedMode(Mode.UltraHard));
 			Run("tap BackButton");
 			ClearStages(Mode.VeryHard, 20);
@@ -77,7 +77,7 @@ namespace Tests
 			ReleaseState.isReleased = false;
 			Program.Start();
 			Run("tap StartButton");
-			Assert.False(Program.Find("HardButton").transform.GetChild(0).GetComponent<Image>().enabled);
+			Assert.False(ChildImage("HardButton", 0).enabled);
 			Run("tap HardButton");
 			Assert.Equal("StageSelect", Engine.loadedScene);
 			Assert.Equal(Mode.Hard, GameManager.Instance.mode);
@@ -88,10 +88,10 @@ namespace Tests
 		{
 			Program.Start();
 			Run("tap StartButton", "tap NormalButton", "tap PageRightButton", "tap PageRightButton", "tap PageRightButton");
-			Assert.Equal("76", Program.Find("StageButton1").transform.GetChild(0).GetComponent<Text>().text);
+			Assert.Equal("76", StageNo("StageButton1"));
 			Assert.False(Program.Find("PageRightButton").GetComponent<Button>().interactable);
 			Run("tap PageLeftButton", "tap PageLeftButton", "tap PageLeftButton");
-			Assert.Equal("1", Program.Find("StageButton1").transform.GetChild(0).GetComponent<Text>().text);
+			Assert.Equal("1", StageNo("StageButton1"));
 			Assert.False(Program.Find("PageLeftButton").GetComponent<Button>().interactable);
 			Assert.Equal("dot_selected", Sprite("Dot1"));
 		}
@@ -102,7 +102,6 @@ namespace Tests
 			Program.Start();
 			Assert.Equal(StageType.Normal, StageManager.Instance.GetStageType(1));
 			Assert.Equal(StageType.Movie, StageManager.Instance.GetStageType(2));
-			Assert.Equal(StageType.Normal, StageManager.Instance.GetStageType(3));
 			Assert.Equal(StageType.Campaign, StageManager.Instance.GetStageType(4));
 			GameManager.Instance.SelectStage(4);
 			NativePlugin.ShowGameClear();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace NekoKaidan
@@ -16,7 +17,7 @@ public class BlockCreator : MonoBehaviour
     public int totalBlock { get; private set; }
 
     private Stage stage;
-    private int[] directions;           // 各段の置く向き
+    private List<int> directions;       // 各段の置く向き
     private int createdNum;
     private Vector3 position;
     private Vector3 blockSize;
@@ -28,16 +29,14 @@ public class BlockCreator : MonoBehaviour
         position = gameController.startBlock.transform.position;
 
         // blocksは同じ向きに続く段数の並び．区切りごとに向きが変わる
-        totalBlock = 0;
-        foreach( int run in stage.blocks ) totalBlock += run;
-        directions = new int[totalBlock];
+        directions = new List<int>();
         int direction = stage.left ? -1 : 1;
-        int index = 0;
         foreach( int run in stage.blocks )
         {
-            for( int i = 0; i < run; i++ ) directions[index++] = direction;
+            for( int i = 0; i < run; i++ ) directions.Add(direction);
             direction *= -1;
         }
+        totalBlock = directions.Count;
         createdNum = 0;
         OnCreateBlock(0);
     }

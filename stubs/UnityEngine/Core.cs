@@ -45,7 +45,7 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Vector3 center, size;
+		public Vector3 size;
 	}
 
 	public struct LayerMask
@@ -158,7 +158,7 @@ namespace UnityEngine
 		public Sprite sprite;
 
 		public Bounds bounds {
-			get { return new Bounds { center = transform.position, size = sprite != null ? sprite.size : Vector3.zero }; }
+			get { return new Bounds { size = sprite != null ? sprite.size : Vector3.zero }; }
 		}
 	}
 

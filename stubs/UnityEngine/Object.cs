@@ -30,16 +30,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public override bool Equals(object o)
-		{
-			return ReferenceEquals(this, o);
-		}
-
-		public override int GetHashCode()
-		{
-			return base.GetHashCode();
-		}
-
 		// Destruction happens at the end of the frame, as in Unity.
 		public static void Destroy(Object obj)
 		{

@@ -96,7 +96,7 @@ public class GameController : MonoBehaviour
             // Ready.
             gameState = GameState.Playing;              // 最初の一回
             Rigidbody2D rigidBody2D = startBlock.GetComponent<Rigidbody2D>();
-               // The start block stays kinematic until the first climb, so it only begins to drop
+               // The start block stays kinematic until the first climb or turn, so it only begins to drop
                // once play starts.
                rigidBody2D.isKinematic = false;
         }
@@ -110,6 +110,7 @@ public class GameController : MonoBehaviour
         if( gameState == GameState.Ready )
         {
             gameState = GameState.Playing;              // 最初の一回
+            startBlock.GetComponent<Rigidbody2D>().isKinematic = false;
         }
         player.OnClickTurn();
     }

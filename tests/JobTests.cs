@@ -248,6 +248,8 @@ namespace Tests
 			StartStage1();
 			Run("tap TurnButton");
 			Assert.Equal(GameController.GameState.Falling, Game.gameState);
+			// A turn as the first input lets the start block drop too, as a first climb does.
+			Assert.False(Game.startBlock.GetComponent<Rigidbody2D>().isKinematic);
 			Run("wait 3");
 			Assert.True(Active("GameOverMenu"));
 			Assert.True(Called("showResultAd()"));

@@ -95,10 +95,9 @@ public class GameController : MonoBehaviour
             // The first input only leaves Ready here, so a pause before any tap resumes back to
             // Ready.
             gameState = GameState.Playing;              // 最初の一回
-            Rigidbody2D rigidBody2D = startBlock.GetComponent<Rigidbody2D>();
-               // The start block stays kinematic until the first climb or turn, so it only begins to drop
-               // once play starts.
-               rigidBody2D.isKinematic = false;
+            // The start block stays kinematic until the first climb or turn, so it only begins to drop
+            // once play starts.
+            startBlock.GetComponent<Rigidbody2D>().isKinematic = false;
         }
         player.OnClickClimb();
     }

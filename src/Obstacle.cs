@@ -32,8 +32,7 @@ public class Obstacle : MonoBehaviour
         sinAdjustment = Random.Range(0.05f,0.1f);
         // Speed ranges from the inspector value up to 0.015 more, for example 0.01 to 0.025 per
         // physics step.
-        float tempSpeed = Random.Range(moveSpeed,moveSpeed + 0.015f);
-        moveSpeed = tempSpeed;
+        moveSpeed = Random.Range(moveSpeed,moveSpeed + 0.015f);
         FadeIn();
     }
 

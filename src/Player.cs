@@ -31,8 +31,7 @@ public class Player : MonoBehaviour
     void Start()
     {
         animator            = GetComponent<Animator>();
-        SpriteRenderer tempSpriteRenderer = block.GetComponent<SpriteRenderer>();
-        blockSize           = tempSpriteRenderer.bounds.size;
+        blockSize           = block.GetComponent<SpriteRenderer>().bounds.size;
         rigidBody           = GetComponent<Rigidbody2D>();
 
         linecastStart       = transform.FindChild("LinecastStart");
@@ -54,7 +53,7 @@ public class Player : MonoBehaviour
     {
         // 通路またぎ判定
         Block groundBlock                   = null;
-        RaycastHit2D hit                    = Physics2D.Linecast (linecastStart.position, linecastEnd.position,(int)groundLayer);
+        RaycastHit2D hit                    = Physics2D.Linecast (linecastStart.position, linecastEnd.position,groundLayer);
 
         if( hit.transform != null )
         {
@@ -74,7 +73,7 @@ public class Player : MonoBehaviour
     void CheckFallCollision()
     {
         Block groundBlock                   = null;
-        RaycastHit2D hit                    = Physics2D.Linecast (linecastStart.position, linecastEnd.position,(int)groundLayer);
+        RaycastHit2D hit                    = Physics2D.Linecast (linecastStart.position, linecastEnd.position,groundLayer);
         if( hit.transform != null )
         {
             groundBlock                     = hit.transform.GetComponent<Block>();

@@ -54,21 +54,21 @@ public class ObstacleController : MonoBehaviour
 
     public void CreateObstacle(Transform targetTransform,int areaNo)
     {
-        Obstacle obstacle2  = Instantiate(obstacle,targetTransform.position,Quaternion.identity) as Obstacle;
-        obstacle2.transform.parent = this.transform;
+        Obstacle newObstacle = Instantiate(obstacle,targetTransform.position,Quaternion.identity) as Obstacle;
+        newObstacle.transform.parent = this.transform;
 
         Vector3 translate;
         // startPosition is in block units, so (1, 2) with a 0.5 by 0.4 block offsets the spawn by
         // (0.5, 0.8).
-        translate.x = obstacle2.startPosition.x * blockSize.x;
-        translate.y = obstacle2.startPosition.y * blockSize.y;
+        translate.x = newObstacle.startPosition.x * blockSize.x;
+        translate.y = newObstacle.startPosition.y * blockSize.y;
         translate.z = 0;
 
-        obstacle2.transform.position += translate;
+        newObstacle.transform.position += translate;
         
         Sprite[] spritesArray = (Sprite[])areaSprites[areaNo];
         int randomIndex = UnityEngine.Random.Range(0,spritesArray.Length);
-        ChangeSprite( obstacle2, spritesArray[ randomIndex ] );
+        ChangeSprite( newObstacle, spritesArray[ randomIndex ] );
     }
 
     void ChangeSprite(Obstacle obstacle,Sprite sprite)

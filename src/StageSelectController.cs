@@ -43,12 +43,12 @@ namespace NekoKaidan
 			// Each page shows 25 stages as 5 rows of 5 children, so page 2 starts at stage 51.
 			int stageNo = (pageNo * 25) + 1;
 			for(int i=0; i<5; i++){
-				Transform transform = stageLayout.transform.GetChild(i);
+				Transform row = stageLayout.transform.GetChild(i);
 
 				for(int j=0; j<5; j++){
 					StageState state = StageManager.Instance.GetStageState(stageNo);
 
-					Transform t = transform.GetChild(j);
+					Transform t = row.GetChild(j);
 
 					Button button = t.GetComponent<Button>();
 					SetupButtonImage(button, state);

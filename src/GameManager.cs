@@ -59,7 +59,7 @@ namespace NekoKaidan
 
 		public bool ExistNextStage()
 		{
-			return (stageNo+1) <= 100;
+			return (stageNo+1) <= StageManager.StageNum;
 		}
 
 		public void SelectStage(int stage)
@@ -180,7 +180,7 @@ namespace NekoKaidan
 
 			// Covers stages 1 to 100. Only locked stages change, so cleared stages keep their
 			// state.
-			for (int i = 1; i <= 100; i++) {
+			for (int i = 1; i <= StageManager.StageNum; i++) {
 				if (StageManager.Instance.GetStageState (i) == StageState.Locked) {
 					StageManager.Instance.SetStageState (i, StageState.Opened);
 				}

@@ -42,10 +42,10 @@ public class HomeGUIController : MonoBehaviour
     public GameObject campaignButton;
     public GameObject tutorialButton;
 
-        /// <summary>
-        /// The campaign image is toggled only once the server data arrives, in the callback.
-        /// </summary>
-        private void ChangeActiveStateCampaignButton()
+    /// <summary>
+    /// The campaign image is toggled only once the server data arrives, in the callback.
+    /// </summary>
+    private void ChangeActiveStateCampaignButton()
     {
         // コールバック関数登録
         System.Action callback = () =>

@@ -93,7 +93,6 @@ namespace UnityEngine
 	{
 		public string text;
 		public string error;
-		public bool isDone = true;
 
 		public WWW(string url)
 		{

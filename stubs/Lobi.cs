@@ -1,6 +1,6 @@
 // Stand-in for the Lobi SDK, the sign-in and ranking service (not Lobi's code). The setting
-// LOBI_USER names the signed-in user's id; unset, nobody is signed in. Sent scores are kept in
-// memory; each call is printed as "lobi: ..." and kept in calls.
+// LOBI_USER names the signed-in user's id; unset, nobody is signed in. Each call is printed as
+// "lobi: ..." and kept in calls.
 using System;
 using System.Collections.Generic;
 
@@ -17,7 +17,6 @@ namespace Kayac.Lobi.SDK
 	public class LobiRankingBridge
 	{
 		public static List<string> calls = new List<string>();
-		public static Dictionary<string, long> scores = new Dictionary<string, long>();
 
 		static void Record(string call)
 		{
@@ -28,9 +27,6 @@ namespace Kayac.Lobi.SDK
 		public static void SendRanking(string rankingId, long score)
 		{
 			Record("SendRanking(" + rankingId + ", " + score + ")");
-			if (LobiCoreBridge.IsSignedIn()) {
-				scores[rankingId] = score;
-			}
 		}
 
 		public static void PresentRanking()

@@ -32,7 +32,6 @@ namespace Tests
 			ReleaseState.isReleased = true;
 			AndroidJavaClass.calls.Clear();
 			LobiRankingBridge.calls.Clear();
-			LobiRankingBridge.scores.Clear();
 		}
 
 		public void Dispose()
